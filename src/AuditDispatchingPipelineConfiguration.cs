@@ -16,6 +16,20 @@ public class AuditDispatchingPipelineConfiguration : SettingsRoot
     internal ConfigurationRoot ConfigurationRoot { get; private set; }
     internal PipelineSections PipelineSections { get; set; }
 
+    internal AuditDispatchingPipelineConfiguration(ISettings settings, ConfigurationRoot configurationRoot, IServiceCollection parentServiceCollection) : base(settings)
+    {
+        _settings = settings;
+        ConfigurationRoot = configurationRoot;
+        _parentServiceCollection = parentServiceCollection;
+        ServiceCollection = new ServiceCollection();
+        PipelineSections = new PipelineSections
+        {
+            new(typeof(EmbedDeliveryCountDetails)),
+            new(typeof(RouteAudits)),
+            new(typeof(DispatchRoutingOperations)),
+        };
+    }
+
     /// <summary>
     /// Combines root, parent and own registrations in that order; for single-service resolution the
     /// later registration wins, so own services override parent and root ones.

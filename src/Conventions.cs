@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+namespace FenneTec.Runtime;
+
+public class Conventions : List<IConvention>
+{
+}

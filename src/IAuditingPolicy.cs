@@ -1,0 +1,6 @@
+namespace FenneTec.Runtime.AtomicProcessing;
+
+public interface IAuditingPolicy
+{
+    IAuditingAction DetermineAuditingAction(AuditingContext context);
+}

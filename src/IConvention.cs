@@ -1,0 +1,6 @@
+namespace FenneTec.Runtime;
+
+public interface IConvention
+{
+    void Apply(ConfigurationRoot configuration);
+}

@@ -1,0 +1,8 @@
+namespace FenneTec.Runtime;
+
+/// <summary>
+/// Marks the contexts that pipelines and their sections carry.
+/// </summary>
+public interface IProcessingContext
+{
+}

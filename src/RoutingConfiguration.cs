@@ -1,0 +1,11 @@
+namespace FenneTec.Runtime;
+
+public class RoutingConfiguration
+{
+    public RoutingConfiguration(ImmediateDispatchingPipelineConfiguration configuration)
+    {
+        Configuration = configuration;
+    }
+
+    public ImmediateDispatchingPipelineConfiguration Configuration { get; }
+}
