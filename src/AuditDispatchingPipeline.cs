@@ -35,8 +35,7 @@ internal class AuditDispatchingPipeline : IPipeline
 
             foreach (var section in Configuration.PipelineSections)
             {
-                var setting = (IPipelineSection)container.GetRequiredService(section.Type);
-                sections.Add(setting);
+                sections.Add((IPipelineSection)container.GetRequiredService(section.Type));
             }
 
             var compiler = new PipelineSectionsCompiler();
@@ -68,7 +67,7 @@ internal class AuditDispatchingPipeline : IPipeline
         {
             // Any context that is not an AuditingContext, including null, falls through to the
             // exception below.
-            if (context is AuditingContext incoming && incoming != null)
+            if (context is AuditingContext incoming)
             {
                 return Entrypoint(incoming);
             }
