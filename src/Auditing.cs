@@ -20,18 +20,16 @@ public static class Auditing
         var auditDispatchingPipeline = new AuditDispatchingPipeline(Guid.NewGuid().ToString(), dispatchingConfiguration);
         configuration.Settings.GetOrCreate<Pipelines>().Add(auditDispatchingPipeline);
         dispatchingConfiguration.ServiceCollection.AddSingleton(auditDispatchingPipeline);
-        configuration.ConfigurationRoot.Settings.GetOrCreate<FenneTec.Runtime.Conventions>().Add(new AuditDispatchingPipelineConventions(dispatchingConfiguration));
+        configuration.ConfigurationRoot.Settings.GetOrCreate<Conventions>().Add(new AuditDispatchingPipelineConventions(dispatchingConfiguration));
 
         if (callback != null)
         {
             callback(dispatchingConfiguration);
         }
 
-        var serviceCollection = configuration.ServiceCollection;
         // The policy holds the configuration, not a snapshot, so it reads the resolver and failure
         // mode at each decision.
-        var defaultAuditingPolicy = new DefaultAuditingPolicy(dispatchingConfiguration, auditDispatchingPipeline);
-        serviceCollection.AddSingleton<IAuditingPolicy>(defaultAuditingPolicy);
+        configuration.ServiceCollection.AddSingleton<IAuditingPolicy>(new DefaultAuditingPolicy(dispatchingConfiguration, auditDispatchingPipeline));
 
         return configuration;
     }
