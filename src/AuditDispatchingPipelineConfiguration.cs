@@ -79,7 +79,7 @@ public class AuditDispatchingPipelineConfiguration : SettingsRoot
         // BuildServiceProvider can find them.
         foreach (var service in configuration.ServiceCollection)
         {
-            this.ServiceCollection.Add(service);
+            ServiceCollection.Add(service);
         }
 
         ServiceCollection.AddSingleton<IRoutingStrategy>(new AllRoutingStrategy(strategy));

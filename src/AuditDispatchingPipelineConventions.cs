@@ -5,8 +5,6 @@ using Microsoft.Extensions.Logging;
 
 namespace FenneTec.Runtime.AtomicProcessing;
 
-using FenneTec.Runtime;
-
 internal class AuditDispatchingPipelineConventions : IConvention
 {
     AuditDispatchingPipelineConfiguration dispatchingConfiguration;
